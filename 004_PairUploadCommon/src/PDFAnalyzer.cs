@@ -247,10 +247,10 @@ namespace PairUpload.Common
                 for (int i = 1; i <= PdfMainreader.NumberOfPages; i++)
                 {
                     PdfDictionary page = PdfMainreader.GetPageN(i);
-                    dict = page.GetAsDict(PdfName.RESOURCES);
+                    dict = page.GetAsDict(PdfName.Resources);
                     if (dict != null)
                     {
-                        PdfDictionary fontDict = dict.GetAsDict(PdfName.FONT);
+                        PdfDictionary fontDict = dict.GetAsDict(PdfName.Font);
                         if (fontDict != null)
                         {
                             foreach (PdfName key in fontDict.Keys)
@@ -258,7 +258,7 @@ namespace PairUpload.Common
                                 PdfDictionary fontValue = fontDict.GetAsDict(key);
                                 // A font without BaseFont makes this throw. The empty catch then
                                 // returns only the fonts gathered so far.
-                                string baseFont = fontValue.GetAsName(PdfName.BASEFONT).ToString();
+                                string baseFont = fontValue.GetAsName(PdfName.Basefont).ToString();
                                 // A subset font is named with a six-letter tag and a plus sign, as
                                 // "/ABCDEF+Arial", where the '+' sits at index 7 after the leading
                                 // slash. Such fonts are skipped, and only the others are listed.
@@ -266,16 +266,16 @@ namespace PairUpload.Common
                                 {
                                     // Drops the leading '/' from the name's text form.
                                     baseFont = baseFont.Substring(1);
-                                    PdfDictionary fontDescriptor = fontValue.GetAsDict(PdfName.FONTDESCRIPTOR);
+                                    PdfDictionary fontDescriptor = fontValue.GetAsDict(PdfName.Fontdescriptor);
                                     if (fontDescriptor == null)
                                         baseFont += " no font descriptor";
-                                    else if (fontDescriptor.Get(PdfName.FONTFILE) != null)
+                                    else if (fontDescriptor.Get(PdfName.Fontfile) != null)
                                         baseFont += " (Type 1) embedded";
-                                    else if (fontDescriptor.Get(PdfName.FONTFILE2) != null)
+                                    else if (fontDescriptor.Get(PdfName.Fontfile2) != null)
                                         baseFont += " (TrueType) embedded";
-                                    else if (fontDescriptor.Get(PdfName.FONTFILE3) != null)
+                                    else if (fontDescriptor.Get(PdfName.Fontfile3) != null)
                                         baseFont += " ("
-                                          + fontValue.GetAsName(PdfName.SUBTYPE).ToString().Substring(1)
+                                          + fontValue.GetAsName(PdfName.Subtype).ToString().Substring(1)
                                           + ") embedded";
                                     // A font with a descriptor but no font file is added with no
                                     // suffix. The HashSet merges a font that is repeated across
