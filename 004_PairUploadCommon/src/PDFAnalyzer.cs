@@ -215,9 +215,7 @@ namespace PairUpload.Common
                 if (PdfMainreader.IsEncrypted())
                 {
                     ValMsgBuilder.Add("The selected file '" + fileName + "' is encrypted and cannot be imported");
-                    // Flag starts false and is never set true, so this method returns false on
-                    // every path; the result is carried only by the message it adds.
-                    Flag = false;
+                    Flag = true;
                 }
             }
             catch (iTextSharp.text.exceptions.BadPasswordException ex)
