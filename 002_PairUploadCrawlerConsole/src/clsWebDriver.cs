@@ -76,9 +76,8 @@ namespace PairUpload.CrawlerConsole
                 _IWebDriver = new InternetExplorerDriver(IEDriver_exe);
                 _IWebDriver.Navigate().GoToUrl(URLAuthenticate);
 
-                // A one-tick timeout means this wait makes a single quick attempt. The frame must
-                // already be present once GoToUrl returns, or Until times out at once.
-                TimeSpan waitspan = new TimeSpan(1L);
+                // The frame is polled for up to a minute, as it may appear after GoToUrl returns.
+                TimeSpan waitspan = new TimeSpan(0, 1, 0);
                 WebDriverWait wait = new WebDriverWait(_IWebDriver, waitspan);
 
                     IWebElement applicationIframe = wait.Until(drv => drv.FindElement(By.Name("entrustTruePassGuiFrame")));
@@ -151,12 +150,11 @@ namespace PairUpload.CrawlerConsole
 
 
                                     var lstHolderDetails = xmldocUserInfo.Descendants("HolderDetails").Elements().ToList();
-                                    if (lstHolderDetails.Count > 0)
+                                    if (lstHolderDetails.Count > 2)
                                     {
                                         // Holder values are read by position, with the second
-                                        // going to certname1 and the first to certname2. The check
-                                        // only ensures at least one element exists, so fewer than
-                                        // three elements throws.
+                                        // going to certname1 and the first to certname2. All three
+                                        // are needed, or none is filled in.
                                         _IWebElementName1.SendKeys(lstHolderDetails[1].Value);
                                         _IWebElementName2.SendKeys(lstHolderDetails[0].Value);
                                         _IWebElementAddr1.SendKeys(lstHolderDetails[2].Value);
@@ -342,10 +340,9 @@ namespace PairUpload.CrawlerConsole
                                     //Code to fill Application Data in new page.
                                     var lstApplicationData = xmldocUserInfo.Descendants("ApplicationData").Elements().ToList();
 
-                                    // This checks lstApplication, which is already known to be
-                                    // non-empty, not lstApplicationData. ApplicationData must
-                                    // therefore hold at least two elements.
-                                    if (lstApplication.Count > 0)
+                                    // ApplicationData must hold both its elements, or the
+                                    // application data page and the file upload are skipped.
+                                    if (lstApplicationData.Count > 1)
                                     {
                                         IWebElement _IWebElementApplicationData = _IWebDriver.FindElement(By.Id("APP_DATA"));
                                         _IWebElementApplicationData.Click();

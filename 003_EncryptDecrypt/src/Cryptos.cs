@@ -7,7 +7,9 @@ namespace EncryptDecrypt
 	{
 		#region "Declarations"
 
+		[ThreadStatic]
 		 static byte[] mabtyBuffer;
+		[ThreadStatic]
 		static TripleDESCryptoServiceProvider mobjDES;
 
 		#endregion

@@ -18,6 +18,7 @@ namespace PairUpload.Common
 
         public static List<string> PdfAnalyzing(FileInfo _file, string AppType)
         {
+            ValMsgBuilder = new List<string>();
             // Order matters: name rules run first, then size, then the file is opened. A file that
             // fails an earlier check is never opened.
             if (NamingConvention_Validation(_file.Name))
@@ -35,8 +36,8 @@ namespace PairUpload.Common
                     ValMsgBuilder.Add("The dragged '" + _file.Name + "' file size is exceeded the limit.");
             }
 
-            // Returns the static list itself, not a copy, so a later call clears or appends to
-            // what the caller holds.
+            // Returns the static list itself, not a copy, so a single check called later appends
+            // to what the caller holds.
             return ValMsgBuilder;
 
         }
@@ -116,10 +117,9 @@ namespace PairUpload.Common
             bool Flag = false;
             try
             {
-                // Opening for read/write with no sharing fails with IOException if any other
-                // handle is open, and also if the file is missing. A read-only file raises
-                // UnauthorizedAccessException instead, which is not caught here.
-                stream = file.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+                // Opening with no sharing fails with IOException if any other handle is open, and
+                // also if the file is missing. Read access is enough, so a read-only file opens.
+                stream = file.Open(FileMode.Open, FileAccess.Read, FileShare.None);
             }
             catch (IOException)
             {
@@ -145,7 +145,7 @@ namespace PairUpload.Common
 
             try
             {
-                // The reader stays in the static field and is not closed; every later check opens
+                // The reader stays in the static field, closed once read; every later check opens
                 // the file again and replaces it.
                 PdfMainreader = new PdfReader(PathToPDF);
                 // PdfVersion is the character after "1." in the header, so "%PDF-1.4" gives 4.
@@ -166,6 +166,11 @@ namespace PairUpload.Common
                 Flag = false;
                 ValMsgBuilder.Add("The attached PDF file '" + fileName + "' is damaged and could not open to read.");
             }
+            finally
+            {
+                if (PdfMainreader != null)
+                    PdfMainreader.Close();
+            }
 
             return Flag;
         }
@@ -183,11 +188,9 @@ namespace PairUpload.Common
                 // first page is checked, with its rotation applied.
                 float pageHeight = ((PdfMainreader.GetPageSizeWithRotation(1)).Height / 72);
                 float pageWidth = ((PdfMainreader.GetPageSizeWithRotation(1)).Width / 72);
-                // Each test is an exact equality. Either a height of 11 or a width of 8.5 is
-                // enough to pass, so a page of 8.5 by 14 is accepted.
-                if (pageHeight >= 11 && pageHeight <= 11)
-                    Flag = true;
-                else if (pageWidth >= 8.5 && pageWidth <= 8.5)
+                // Each test is an exact equality, and both a height of 11 and a width of 8.5 are
+                // needed to pass.
+                if ((pageHeight >= 11 && pageHeight <= 11) && (pageWidth >= 8.5 && pageWidth <= 8.5))
                     Flag = true;
                 else
                 {
@@ -199,6 +202,11 @@ namespace PairUpload.Common
             {
                 Flag = false;
                 ValMsgBuilder.Add("The attached PDF file '" + fileName + "' is damaged and could not open to read.");
+            }
+            finally
+            {
+                if (PdfMainreader != null)
+                    PdfMainreader.Close();
             }
 
             return Flag;
@@ -221,6 +229,7 @@ namespace PairUpload.Common
             catch (iTextSharp.text.exceptions.BadPasswordException ex)
             {
                 ValMsgBuilder.Add("The selected file '" + fileName + "' is password protected and cannot be imported");
+                Flag = true;
             }
             catch (BadPdfFormatException ex)
             {
@@ -229,6 +238,11 @@ namespace PairUpload.Common
             catch (Exception ex)
             {
                 ValMsgBuilder.Add("The attached PDF file '" + fileName + "' is damaged and could not open to read.");
+            }
+            finally
+            {
+                if (PdfMainreader != null)
+                    PdfMainreader.Close();
             }
 
             return Flag;
@@ -254,8 +268,10 @@ namespace PairUpload.Common
                             foreach (PdfName key in fontDict.Keys)
                             {
                                 PdfDictionary fontValue = fontDict.GetAsDict(key);
-                                // A font without BaseFont makes this throw. The empty catch then
-                                // returns only the fonts gathered so far.
+                                // A font without BaseFont, such as a Type 3 font, has no name to
+                                // list and is skipped.
+                                if (fontValue.GetAsName(PdfName.Basefont) == null)
+                                    continue;
                                 string baseFont = fontValue.GetAsName(PdfName.Basefont).ToString();
                                 // A subset font is named with a six-letter tag and a plus sign, as
                                 // "/ABCDEF+Arial", where the '+' sits at index 7 after the leading
@@ -288,6 +304,11 @@ namespace PairUpload.Common
             catch (Exception ex)
             {
             }
+            finally
+            {
+                if (PdfMainreader != null)
+                    PdfMainreader.Close();
+            }
             return fonts;
         }
 
@@ -299,9 +320,9 @@ namespace PairUpload.Common
             {
                 if (!string.IsNullOrEmpty(_fileName))
                 {
-                    // A name shorter than four characters makes Substring throw. The empty catch
-                    // then returns false with no message.
-                    string ext = _fileName.Substring(_fileName.Length - 4, 4).ToLower();
+                    // The extension is taken from the last dot, so a name without one gets the
+                    // message below.
+                    string ext = Path.GetExtension(_fileName).ToLower();
                     // ToLower makes ".PDF" pass as well.
                     if (ext == ".pdf" || ext == ".txt" || ext == ".zip")
                     {

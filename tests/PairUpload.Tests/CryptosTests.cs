@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Threading.Tasks;
 using EncryptDecrypt;
 using Xunit;
 
@@ -16,6 +17,16 @@ namespace PairUpload.Tests
                 Assert.NotEqual(text, cipher);
                 Assert.Equal(text, Cryptos.Decrypt(cipher));
             }
+        }
+
+        [Fact]
+        public void EncryptAndDecryptOnManyThreadsAtOnceGiveEachTextBack()
+        {
+            Parallel.For(0, 100000, i =>
+            {
+                string text = "Widget " + i;
+                Assert.Equal(text, Cryptos.Decrypt(Cryptos.Encrypt(text)));
+            });
         }
 
         [Fact]

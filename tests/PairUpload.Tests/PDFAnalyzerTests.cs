@@ -33,7 +33,6 @@ namespace PairUpload.Tests
 
         private static List<string> Analyze(string path, string appType)
         {
-            PDFAnalyzer.ValMsgBuilder = new List<string>();
             return PDFAnalyzer.PdfAnalyzing(new FileInfo(path), appType);
         }
 
@@ -90,6 +89,7 @@ namespace PairUpload.Tests
             string path = WritePdf("Spec.pdf", PageSize.A4);
             Assert.Contains("should be in 8.5 by 11 inch", Assert.Single(Analyze(path, "1")));
             Assert.Empty(Analyze(path, "2"));
+            Assert.Contains("should be in 8.5 by 11 inch", Assert.Single(Analyze(WritePdf("Legal.pdf", PageSize.Legal), "1")));
         }
 
         [Fact]
