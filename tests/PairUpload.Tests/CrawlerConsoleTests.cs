@@ -16,7 +16,7 @@ namespace PairUpload.Tests
             DirectoryInfo root = output;
             while (!File.Exists(Path.Combine(root.FullName, "PairUpload.slnx")))
                 root = root.Parent;
-            string program = Path.Combine(root.FullName, "002_PairUploadCrawlerConsole", "bin", configuration, output.Name, "PairUpload.CrawlerConsole.dll");
+            string program = Path.Combine(root.FullName, "PairUpload.CrawlerConsole", "bin", configuration, output.Name, "PairUpload.CrawlerConsole.dll");
 
             ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + program + "\"")
             {
