@@ -53,9 +53,7 @@ namespace EncryptDecrypt
 
 		public static string EncryptFamilyTree(string pstrText)
 		{
-			string result = "";
-			result = Convert.ToBase64String(Encoding.Unicode.GetBytes("RBP" + pstrText));
-			return result;
+			return Convert.ToBase64String(Encoding.Unicode.GetBytes("RBP" + pstrText));
 		}
 
 

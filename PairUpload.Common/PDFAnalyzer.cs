@@ -50,7 +50,6 @@ namespace PairUpload.Common
             // before this call are discarded; only messages from this method onward are returned.
             ValMsgBuilder = new List<string>();
             FileInfo _file = new FileInfo(PathToPDF);
-            HashSet<string> fonts = new HashSet<string>();
             //1. Check whether file is in use
             if (!IsFileLocked(_file))
             {
@@ -276,7 +275,7 @@ namespace PairUpload.Common
                                 // A subset font is named with a six-letter tag and a plus sign, as
                                 // "/ABCDEF+Arial", where the '+' sits at index 7 after the leading
                                 // slash. Such fonts are skipped, and only the others are listed.
-                                if (!(baseFont.Length > 8 && baseFont.ToCharArray()[7] == '+'))
+                                if (!(baseFont.Length > 8 && baseFont[7] == '+'))
                                 {
                                     // Drops the leading '/' from the name's text form.
                                     baseFont = baseFont.Substring(1);
@@ -370,7 +369,7 @@ namespace PairUpload.Common
             bool flag = false;
             if (mode.ToLower() == "single")
             {
-                byte[] ascii = System.Text.Encoding.ASCII.GetBytes(name);
+                byte[] ascii = Encoding.ASCII.GetBytes(name);
                 if (ascii.Length > 0)
                 {
                     // Non-ASCII characters become '?' (63) in ASCII encoding, so they fail the

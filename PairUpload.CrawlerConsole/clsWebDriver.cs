@@ -2,15 +2,12 @@ using System;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
 using System.Threading;
-using OpenQA.Selenium.Chrome;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using System.IO;
 using System.Configuration;
 using OpenQA.Selenium.IE;
-using OpenQA.Selenium.Remote;
-using OpenQA.Selenium.Interactions;
 
 namespace PairUpload.CrawlerConsole
 {
@@ -66,9 +63,6 @@ namespace PairUpload.CrawlerConsole
             {
                 Console.WriteLine("Reading Certificate and password..");
                 ReadCertificateSettings();
-
-                DesiredCapabilities capabilities = DesiredCapabilities.InternetExplorer();
-                InternetExplorerOptions options = new InternetExplorerOptions();
 
                  Console.WriteLine("Navigating private pair url with chrome browser.");
                 // IEDriver_exe is passed as the driver directory, so RootPath must end with a path
