@@ -195,14 +195,14 @@ namespace PairUpload.CrawlerConsole
 
                                         else if (lstUtilityProceeding[0].Value == "AccexamUtil")
                                         {
-                                            IWebElement _IWebElementAccExec = _IWebDriver.FindElement(By.Id("AccexamUtil"));
-                                            _IWebElementAccExec.Click();
+                                            IWebElement _IWebElementAccExam = _IWebDriver.FindElement(By.Id("AccexamUtil"));
+                                            _IWebElementAccExam.Click();
                                         }
 
                                         else if (lstUtilityProceeding[0].Value == "regularApp35111")
                                         {
-                                            IWebElement _IWebElementDocExec = _IWebDriver.FindElement(By.Id("regularApp35111"));
-                                            _IWebElementDocExec.Click();
+                                            IWebElement _IWebElementRegularApp = _IWebDriver.FindElement(By.Id("regularApp35111"));
+                                            _IWebElementRegularApp.Click();
                                         }
 
                                         else if (lstUtilityProceeding[0].Value == "Provisional")
@@ -262,14 +262,14 @@ namespace PairUpload.CrawlerConsole
 
                                         if (lstDesignProceeding[0].Value == "AccexamDesign")
                                         {
-                                            IWebElement _IWebElementAccExecDesign = _IWebDriver.FindElement(By.Id("AccexamDesign"));
-                                            _IWebElementAccExecDesign.Click();
+                                            IWebElement _IWebElementAccExamDesign = _IWebDriver.FindElement(By.Id("AccexamDesign"));
+                                            _IWebElementAccExamDesign.Click();
                                         }
 
                                         else if (lstDesignProceeding[0].Value == "regularApp171")
                                         {
-                                            IWebElement _IWebElementDocExecDesign = _IWebDriver.FindElement(By.Id("regularApp171"));
-                                            _IWebElementDocExecDesign.Click();
+                                            IWebElement _IWebElementRegularAppDesign = _IWebDriver.FindElement(By.Id("regularApp171"));
+                                            _IWebElementRegularAppDesign.Click();
                                         }
 
                                         else if (lstDesignProceeding[0].Value == "ReexamDesign")
@@ -366,8 +366,8 @@ namespace PairUpload.CrawlerConsole
 
                                         if (!String.IsNullOrEmpty(lstFirstNamedInventor[1].Value.ToString()))
                                         {
-                                            IWebElement _IWebElementMidleName = _IWebDriver.FindElement(By.Id("middlename"));
-                                            _IWebElementMidleName.SendKeys(lstFirstNamedInventor[1].Value.ToString());
+                                            IWebElement _IWebElementMiddleName = _IWebDriver.FindElement(By.Id("middlename"));
+                                            _IWebElementMiddleName.SendKeys(lstFirstNamedInventor[1].Value.ToString());
                                         }
 
                                         if (!String.IsNullOrEmpty(lstFirstNamedInventor[2].Value.ToString()))
